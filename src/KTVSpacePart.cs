@@ -35,7 +35,7 @@ namespace KTVSpace
 			_roleModule.Initialize(null);
 			// The listener must be registered before LoadScene starts, or a load that completes
 			// quickly would fire the event with no handler attached.
-			MessageHelper.AddListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
+			MessageHelper.MessageHelper.AddListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
 			_abSceneLoader.LoadScene(ScenePath);
 		}
 
@@ -45,7 +45,7 @@ namespace KTVSpace
 			Resources.UnloadUnusedAssets();
 			GC.Collect();
 			// Also removed here in case the part is quit before the scene finished loading.
-			MessageHelper.RemoveListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
+			MessageHelper.MessageHelper.RemoveListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
 			if (finishCb != null)
 			{
 				finishCb();
@@ -66,7 +66,7 @@ namespace KTVSpace
 		{
 			// Removed on first delivery so a later scene load with the same event name does not
 			// open the singer-room dialog again.
-			MessageHelper.RemoveListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
+			MessageHelper.MessageHelper.RemoveListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
 			var room = WindowManager.Instance.ShowWindow("DlgSingerRoom", null) as Summary.GameLogic.SingerSpace.DlgSingerRoom;
 			room.InitData(_data as Summary.GameLogic.SingerSpace.Data.SingerInfo, BackToPublicStage);
 		}
