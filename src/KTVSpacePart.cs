@@ -110,7 +110,7 @@ namespace KTVSpace
 					name = ApplicationContext.Instance.GetBundle().GetValue<string>("UserInfo.NickName");
 				}
 
-				string userID = ApplicationContext.Instance.GetBundle().GetValue("UserInfo.UserId").ToString();
+				string userID = ApplicationContext.Instance.GetBundle().GetValue("UserInfo.UserId")?.ToString();
 				var genderObj = ApplicationContext.Instance.GetBundle().GetValue("UserInfo.Gender");
 				// Falls back to the account ID when the user ID string is empty.
 				if (string.IsNullOrEmpty(userID))

@@ -7,6 +7,7 @@ public class ProgramTests
 	[Theory]
 	[InlineData("u-7", "2", "avatar: Mia u-7 1")]
 	[InlineData("", "x", "avatar: Mia a-1 0")]
+	[InlineData(null, "x", "avatar: Mia a-1 0")]
 	public void EntersTheKTVSpaceAndLeavesItByTheBackButton(string userId, string gender, string avatar)
 	{
 		var output = new StringWriter();
