@@ -35,17 +35,17 @@ namespace KTVSpace
 			_roleModule.Initialize(null);
 			// The listener must be registered before LoadScene starts, or a load that completes
 			// quickly would fire the event with no handler attached.
-			MessageHelper.MessageHelper.AddListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
+			MessageHelper.MessageHelper.AddListener<ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
 			_abSceneLoader.LoadScene(ScenePath);
 		}
 
-		public override void Quit(System.Action finishCb)
+		public override void Quit(Action finishCb)
 		{
 			ReleaseRole();
 			Resources.UnloadUnusedAssets();
 			GC.Collect();
 			// Also removed here in case the part is quit before the scene finished loading.
-			MessageHelper.MessageHelper.RemoveListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
+			MessageHelper.MessageHelper.RemoveListener<ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
 			if (finishCb != null)
 			{
 				finishCb();
@@ -54,7 +54,7 @@ namespace KTVSpace
 
 		private void ReleaseRole()
 		{
-			GameRole.Model.GameRoleManager.Release();
+			GameRoleManager.Release();
 			if (_roleModule != null)
 			{
 				_roleModule?.Quit();
@@ -62,18 +62,18 @@ namespace KTVSpace
 			}
 		}
 
-		void LoadSceneFinish(BS.PubStruct.Model.Scence.ChangeSceneData noUse)
+		void LoadSceneFinish(ChangeSceneData noUse)
 		{
 			// Removed on first delivery so a later scene load with the same event name does not
 			// open the singer-room dialog again.
-			MessageHelper.MessageHelper.RemoveListener<BS.PubStruct.Model.Scence.ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
+			MessageHelper.MessageHelper.RemoveListener<ChangeSceneData>("LearningSpace_SceneManager.SceneLoadSucceed", LoadSceneFinish);
 			var room = WindowManager.Instance.ShowWindow("DlgSingerRoom", null) as Summary.GameLogic.SingerSpace.DlgSingerRoom;
 			room.InitData(_data as Summary.GameLogic.SingerSpace.Data.SingerInfo, BackToPublicStage);
 		}
 
 		public static void BackToPublicStage()
 		{
-			GameProcess.GameProcessor.Instance.PartsMgr.ChangeGamePart("GamePart_PublicStage", null);
+			GameProcessor.Instance.PartsMgr.ChangeGamePart("GamePart_PublicStage", null);
 		}
 
 		KTVSceneLoader _abSceneLoader = new KTVSceneLoader();
