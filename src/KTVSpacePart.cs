@@ -57,7 +57,7 @@ namespace KTVSpace
 			GameRoleManager.Release();
 			if (_roleModule != null)
 			{
-				_roleModule?.Quit();
+				_roleModule.Quit();
 				_roleModule = null;
 			}
 		}
